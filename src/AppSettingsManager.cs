@@ -107,9 +107,8 @@ public class AppSettingsManager : MonoBehaviour
 			return;
 		}
 
-		// Reads the current language and passes it to SetLanguage and every observer; the result
-		// depends on how GlobalSettings treats that value.
-		Language language = GlobalSettings.IsJapanese ? Language.Japanese : Language.English;
+		// Switches to the other language and tells every observer.
+		Language language = GlobalSettings.IsJapanese ? Language.English : Language.Japanese;
 
 		GlobalSettings.SetLanguage( language );
 		foreach(var oberver in languageChangedObservers)

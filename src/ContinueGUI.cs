@@ -81,9 +81,8 @@ public class ContinueGUI : MonoBehaviour
 	{
 		CursorCircle.SetActive (false);
 		CursorCircle.tag = "Untagged";
-		// Reparents the cursor's parent, not the cursor itself, back under the panel, undoing the
-		// move changeCircle makes.
-		CursorCircle.transform.parent.SetParent (Panel.transform, false);
+		// Puts the cursor back under the panel, undoing the move changeCircle makes.
+		CursorCircle.transform.SetParent (Panel.transform, false);
 		CursorCircleGaugeImage.fillAmount = 0;
 		// Clearing the tag and start time makes the next hit on any button count as a new target
 		// and restart the gauge from zero.

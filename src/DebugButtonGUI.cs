@@ -9,9 +9,8 @@ public class DebugButtonGUI : MonoBehaviour {
 	public Button DebugButton = null; 
 
 	void Start () {
-		// The debug button is always hidden at start, so ButtonPush can only be reached through
-		// other wiring.
-		DebugButton.gameObject.SetActive( false );
+		// The debug button shows only while the debug-view setting is on.
+		DebugButton.gameObject.SetActive( GlobalSettings.GetDebugView() );
 	}
 
 	void Update () {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Starts hidden; SetTest does nothing with the text it receives.
+/// Shows only while the debug-view setting is on; SetTest puts its text into DebugText.
 /// </summary>
 public class MainDevugViewGUI : MonoBehaviour
 {
@@ -13,8 +13,8 @@ public class MainDevugViewGUI : MonoBehaviour
 
 	void Start ()
 	{
-		MyActive = false;
-		gameObject.SetActive (false);
+		MyActive = GlobalSettings.GetDebugView ();
+		gameObject.SetActive (MyActive);
 	}
 	
 	void Update ()
@@ -23,5 +23,6 @@ public class MainDevugViewGUI : MonoBehaviour
 
 	public void SetTest(string text)
 	{
+		DebugText.text = text;
 	}
 }

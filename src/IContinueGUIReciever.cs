@@ -1,0 +1,5 @@
+using UnityEngine.EventSystems;
+
+public interface IContinueGUIReciever : IEventSystemHandler {
+	void OnCircleFullGauge( bool restart );
+}

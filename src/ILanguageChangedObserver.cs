@@ -1,0 +1,3 @@
+public interface ILanguageChangedObserver {
+	void OnLanguageChanged( Language language );
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class NagomiBridge : MonoBehaviour {
+	public Animator Animator;
+	public SkinnedMeshRenderer SkinFace;
+	public EyeBlink EyeBlink;
+	public UnityChanLipSync LipSync;
+}
