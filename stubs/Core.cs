@@ -40,8 +40,6 @@ namespace UnityEngine
 			PlayerLoop.Objects.Add(this);
 		}
 
-		public bool activeSelf { get { return active; } }
-
 		public bool activeInHierarchy
 		{
 			get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -336,7 +334,6 @@ namespace UnityEngine
 	public enum NetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 
@@ -380,11 +377,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message)
-		{
-			PlayerLoop.Print("log: " + message);
-		}
-
 		public static void LogWarning(object message)
 		{
 			PlayerLoop.Print("warning: " + message);
