@@ -91,6 +91,7 @@ public static class Scenes
 
 		title.FadeCurtain = Make("FadeCurtain", canvas);
 		title.FadeImage = title.FadeCurtain.AddComponent<Image>();
+		title.FadeImage.color = new Color(0, 0, 0, 1);
 
 		GameObject calibration = title.CalibrationScreen = Make("CalibrationScreen", null, false);
 		calibration.AddComponent<AudioSource>();

@@ -41,7 +41,6 @@ public class CachingLoad : MonoBehaviour {
 		yield return Loader;
 
 		if (Loader.error != null) {
-			Debug.LogWarning("CachingLoad error " + Loader.error);
 			// SkipStart からの読み込みではエラーリスナーが無い
 			if (ErrorListener != null) {
 				ErrorListener();
