@@ -71,6 +71,8 @@ public class NagomiMotion
 
 	private double FaceStartTime;
 
+	private double FaceSpanTime;
+
 	private double VoiceStartTime;
 
 	private double VoiceSpanTime;
@@ -164,7 +166,8 @@ public class NagomiMotion
 
 			ChangeFace (_bridge, VoiceDataParam.first);
 			// A time of -1 marks a line with no second face, so no switch timer is started.
-			if (VoiceDataParam.time != -1) {
+			FaceSpanTime = VoiceDataParam.time;
+			if (FaceSpanTime != -1) {
 				FaceStartTime = Time.timeSinceLevelLoad;
 			}
 		} else {
@@ -203,12 +206,12 @@ public class NagomiMotion
 		if (VoiceDataParam == null) {
 			return;
 		}
-		if (VoiceDataParam.time != -1 && Time.timeSinceLevelLoad - FaceStartTime >= VoiceDataParam.time) {
+		if (FaceSpanTime != -1 && Time.timeSinceLevelLoad - FaceStartTime >= FaceSpanTime) {
 			ChangeFace (_bridge, VoiceDataParam.second);
-			// Writing -1 into the shared voice row stops the second face from being applied again,
-			// and from then on the face returns to normal when talking ends.
-			VoiceDataParam.time = -1;
-		} else if (VoiceDataParam.time == -1 && !_bridge.LipSync.isTalking) {
+			// Writing -1 into this motion's copy of the row's time stops the second face from being
+			// applied again, and from then on the face returns to normal when talking ends.
+			FaceSpanTime = -1;
+		} else if (FaceSpanTime == -1 && !_bridge.LipSync.isTalking) {
 			ChangeNomalFace (_bridge);
 		}
 	}

@@ -17,6 +17,10 @@ public class MainTests
 			Assert.DoesNotContain("Face: 0", game.Run("wait 0.2"));
 			Assert.DoesNotContain("Face: 0", game.Run("wait 0.8"));
 			Assert.Contains("blend shape Face: 0 = 100", game.Run("wait 0.2"));
+			// The same line again in the same session shows its second face again.
+			game.Load("Main");
+			game.Until("blend shape Face: 1 = 100");
+			Assert.Contains("blend shape Face: 2 = 100", game.Run("wait 0.6"));
 		}
 	}
 
