@@ -111,9 +111,9 @@ public class AppSettingsManager : MonoBehaviour
 		Language language = GlobalSettings.IsJapanese ? Language.English : Language.Japanese;
 
 		GlobalSettings.SetLanguage( language );
-		foreach(var oberver in languageChangedObservers)
+		foreach(var observer in languageChangedObservers)
 		{
-			oberver.OnLanguageChanged(language);
+			observer.OnLanguageChanged(language);
 		}
 		
 		if ( ChangeSound.isPlaying )

@@ -28,7 +28,7 @@ public class CallibratePosture : MonoBehaviour {
 	/// Once calibrating, it cancels when forward tilt exceeds 0.5 or roll exceeds 0.2, so the pitch
 	/// check is looser than the start check.
 	/// </summary>
-	private const float ABS_CHEACK_CALLIBRATE_ROTATE = 0.5f;
+	private const float ABS_CHECK_CALLIBRATE_ROTATE = 0.5f;
 
 	public TitleManager Managers;
 
@@ -50,7 +50,7 @@ public class CallibratePosture : MonoBehaviour {
 
 	void Update () {
         // Calibration runs only while the Cardboard rig is active, which StartScreen turns on.
-        if( Managers != null && NagomiUtility.isGamebObjectActive( Managers.CardBoardMain ) )
+        if( Managers != null && NagomiUtility.isGameObjectActive( Managers.CardBoardMain ) )
 		{
 			UpdateCallibration();			
 		}
@@ -84,7 +84,7 @@ public class CallibratePosture : MonoBehaviour {
             }
             else
             {
-                if( vertical > ABS_CHEACK_CALLIBRATE_ROTATE || horizontal > ABS_START_CALLIBRATE_ROTATE ) {
+                if( vertical > ABS_CHECK_CALLIBRATE_ROTATE || horizontal > ABS_START_CALLIBRATE_ROTATE ) {
                     callibrating = false;
 					PlaySound(SoundStatus.CANCEL);
                 }

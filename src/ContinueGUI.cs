@@ -108,7 +108,7 @@ public class ContinueGUI : MonoBehaviour
 				Panel.GetComponent<Transform> ().position = HitTransform.position;
 			}
 
-			if (!NagomiUtility.isGamebObjectActive (FlowerCircle)) {
+			if (!NagomiUtility.isGameObjectActive (FlowerCircle)) {
 				FlowerCircle.SetActive (true);
 			}
 			FlowerCircle.transform.position = hit.point;

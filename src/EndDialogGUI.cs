@@ -37,7 +37,7 @@ public class EndDialogGUI : MonoBehaviour
 		bool touch = Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began;
 		// Opens only from the idle state and only while the window is hidden, so a touch during an
 		// open dialog does not retrigger it.
-		if (touch && Sequence == 0 && !NagomiUtility.isGamebObjectActive(WindowObject)) {
+		if (touch && Sequence == 0 && !NagomiUtility.isGameObjectActive(WindowObject)) {
 			Sentence.text = FIRST_SENTENCES[(int)GlobalSettings.GetLanguage()];
 			DialogAnimator.SetTrigger ("Open");
 		}

@@ -171,7 +171,7 @@ public class NagomiMotion
 				FaceStartTime = Time.timeSinceLevelLoad;
 			}
 		} else {
-			ChangeNomalFace (_bridge);
+			ChangeNormalFace (_bridge);
 			VoiceDataParam = null;
 		}
 	}
@@ -194,7 +194,7 @@ public class NagomiMotion
 		bridge.LipSync.isSyncActive = (targetParam.LipSyncEnable == 0) ? false : true;
 	}
 
-	public void ChangeNomalFace (NagomiBridge _bridge)
+	public void ChangeNormalFace (NagomiBridge _bridge)
 	{
 		// The first row of the face table is taken as the normal face.
 		ChangeFace (_bridge, FaceList [0].No);
@@ -212,7 +212,7 @@ public class NagomiMotion
 			// applied again, and from then on the face returns to normal when talking ends.
 			FaceSpanTime = -1;
 		} else if (FaceSpanTime == -1 && !_bridge.LipSync.isTalking) {
-			ChangeNomalFace (_bridge);
+			ChangeNormalFace (_bridge);
 		}
 	}
 

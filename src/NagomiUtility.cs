@@ -2,7 +2,7 @@ using UnityEngine;
 
 public static class NagomiUtility {
 
-	public static bool isGamebObjectActive( GameObject obj ){
+	public static bool isGameObjectActive( GameObject obj ){
 		return obj != null && obj.activeInHierarchy;
 	}
 }

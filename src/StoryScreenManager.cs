@@ -190,7 +190,7 @@ public class StoryScreenManager : MonoBehaviour , IGUIFadeReciever {
 			BgmSound.Stop();
 		}
 		Managers.GUICanvas.SetActive(false);
-		Managers.CalibrationScreennMag.StartScreen();
+		Managers.CalibrationScreenMag.StartScreen();
 		
 	}
 

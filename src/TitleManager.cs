@@ -64,11 +64,11 @@ public class TitleManager : MonoBehaviour {
 	}
 	private StoryScreenManager _StoryScreenMag;
 
-	public CallibratePosture CalibrationScreennMag {
-		get { return _CalibrationScreennMag; }
+	public CallibratePosture CalibrationScreenMag {
+		get { return _CalibrationScreenMag; }
 	}
 
-	private CallibratePosture _CalibrationScreennMag;
+	private CallibratePosture _CalibrationScreenMag;
 
     public GameObject AppSettingsScreen { get{ return appSettingsScreen; } }
 
@@ -93,7 +93,7 @@ public class TitleManager : MonoBehaviour {
 		_LoadingScreenMag = LoadingScreen.GetComponent<LoadingScreenManager>();
 		_StartScreenMag = StartScreen.GetComponent<StartScreenManager>();
 		_StoryScreenMag = StoryScreen.GetComponent<StoryScreenManager>();
-		_CalibrationScreennMag = CalibrationScreen.GetComponent<CallibratePosture>();
+		_CalibrationScreenMag = CalibrationScreen.GetComponent<CallibratePosture>();
 
 		InitScreen();
 	}
