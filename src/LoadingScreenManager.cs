@@ -44,10 +44,10 @@ public class LoadingScreenManager : MonoBehaviour {
 	public void StartScreen()
 	{
 		//ダウンロード終了したらゲームスタートするコールバック
-		Managers.DownLoader.SetEndListener(new CachingLoad.OnEnd(EndOfDownload));
+		Managers.DownLoader.SetEndListener(EndOfDownload);
 
 		//サーバーから、アセットのダウンロードできなかった時のコールバック
-		Managers.DownLoader.SetErrorListener(new CachingLoad.OnError(DownloadError));
+		Managers.DownLoader.SetErrorListener(DownloadError);
 
 		Managers.LoadingScreen.SetActive(true);
 
@@ -65,7 +65,7 @@ public class LoadingScreenManager : MonoBehaviour {
 		NowStep = Step.VersionCheck;
 
 		//ファイル変化通知用ファイルdownload
-		Managers.VersionManager.CheckNewVersion(new System.Action<string>(VersionDownloadEnd), new System.Action(VersionDownloadError));
+		Managers.VersionManager.CheckNewVersion(VersionDownloadEnd, VersionDownloadError);
 	}
 
 	private void InitDownLoadStep(Step last)

@@ -15,7 +15,7 @@ public class MainManager : MonoBehaviour , IContinueGUIReciever, IEndDialogGUIRe
 
 	void Start () {
 		DownLoader = GetComponent<CachingLoad>();
-		DownLoader.SetEndListener(new CachingLoad.OnEnd(EndOfLoad));
+		DownLoader.SetEndListener(EndOfLoad);
 		DownLoader.StartLoadingCachedData(false);
 	}
 

@@ -52,7 +52,7 @@ public class StartScreenManager : MonoBehaviour , IGUIFadeReciever {
 		Managers.StartScreen.SetActive(true);
 		// This replaces the loading screen's end listener, so the later cached load fades the
 		// screen in instead of restarting the flow.
-		Managers.DownLoader.SetEndListener(new CachingLoad.OnEnd(EndOfLoad));
+		Managers.DownLoader.SetEndListener(EndOfLoad);
 
 		// 最初は黒でいい
 		Managers.Fader.DrawBlackScreen();
