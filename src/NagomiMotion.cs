@@ -109,7 +109,7 @@ public class NagomiMotion
 		LocatorType = _locatorType;
 		MoveCount = _moveCount;
 		// Any posture other than None or Sit counts as sleeping.
-		Sleeping = (_posture == SleepPostureTracker.SleepPosture.None || _posture == SleepPostureTracker.SleepPosture.Sit) ? false : true;
+		Sleeping = _posture != SleepPostureTracker.SleepPosture.None && _posture != SleepPostureTracker.SleepPosture.Sit;
 
 		_bridge.Animator.SetInteger (MECANIM_KEY_Scene, ((int)SceneNo));
 		_bridge.Animator.SetInteger(MECANIM_KEY_Sequence, SequenceNo);
@@ -190,8 +190,8 @@ public class NagomiMotion
 			bridge.SkinFace.SetBlendShapeWeight (f.BlendShapesIndex, val);
 		}
 		// Throws if targetNo is not in the face table.
-		bridge.EyeBlink.isActive = (targetParam.EyeBlinkEnable == 0) ? false : true;
-		bridge.LipSync.isSyncActive = (targetParam.LipSyncEnable == 0) ? false : true;
+		bridge.EyeBlink.isActive = targetParam.EyeBlinkEnable != 0;
+		bridge.LipSync.isSyncActive = targetParam.LipSyncEnable != 0;
 	}
 
 	public void ChangeNormalFace (NagomiBridge _bridge)

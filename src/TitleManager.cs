@@ -103,9 +103,9 @@ public class TitleManager : MonoBehaviour {
 		ErrorScreen.SetActive(false);
 		// SkipStart, set before a reload, skips the logo and loading and goes straight to the
 		// start screen.
-		LogoScreen.SetActive(SkipStart ? false : true);
+		LogoScreen.SetActive(!SkipStart);
 		LoadingScreen.SetActive(false);
-		StartScreen.SetActive(SkipStart ? true : false);
+		StartScreen.SetActive(SkipStart);
 		StoryScreen.SetActive(false);
 		CalibrationScreen.SetActive(false);
         appSettingsScreen.SetActive(false);
