@@ -21,8 +21,7 @@ public class AppSettingsScreenStateMachineBehaviour : StateMachineBehaviour
 		if( stateInfo.IsName( ANIM_CLOSING ) )
 		{
 			// The manager is looked up once and cached on this behaviour instance.
-			var manager = GetAppSettingsManager( animator );
-			manager.OnClosed();
+			GetAppSettingsManager( animator ).OnClosed();
 		}
 	}
 }

@@ -103,8 +103,7 @@ public class CallibratePosture : MonoBehaviour {
 		this.playSound = true;
 		this.soundStatus = soundStatus;
 
-		AudioClip se = Managers.DownLoader.GetAudioClip((int)soundStatus);
-		VoiceAudio.clip = se;
+		VoiceAudio.clip = Managers.DownLoader.GetAudioClip((int)soundStatus);
 		VoiceAudio.Play();
 	}
 

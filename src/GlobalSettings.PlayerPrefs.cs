@@ -142,8 +142,7 @@ public partial class GlobalSettings : ScriptableObject {
 			Debug.LogWarning ("<color=red><b>GetMainTalkSequenceNo Init.</color></b>");
 		}
 		string listData = PlayerPrefs.GetString ( PPKEY_LAST_MAINTALK_LIST );
-		string[] temp = listData.Split ( new char[]{ ',' });
-		int[] list = temp.Select ((string s) => {
+		int[] list = listData.Split ( new char[]{ ',' }).Select ((string s) => {
 			return int.Parse( s );
 		}).ToArray();
 
@@ -194,7 +193,7 @@ public partial class GlobalSettings : ScriptableObject {
 			return i.ToString();
 		}).ToArray();
 		string resultText = string.Join( "," , strTemp);
-		Debug.LogWarning ("<color=green>ShuffleList :" + string.Join( "," , strTemp) + "</color>");
+		Debug.LogWarning ("<color=green>ShuffleList :" + resultText + "</color>");
 		PlayerPrefs.SetString ( PPKEY_LAST_MAINTALK_LIST , resultText );
 		// The list and index are written together; the index always points into the list just
 		// stored.

@@ -119,10 +119,7 @@ public class NagomiMotion
 		_bridge.Animator.SetBool (MECANIM_KEY_Sleeping, Sleeping);
 
 		if (_voice) {
-			List<NagomiVoiceData.Param> _sound = null;
-
-			Language language = GlobalSettings.GetLanguage();
-			string identifier = language.GetIdentifier();
+			string identifier = GlobalSettings.GetLanguage().GetIdentifier();
 
 			List<NagomiVoiceData.Sheet> sheets = Resources.Load<NagomiVoiceData> (VOICE_ASSET_FILE).sheets;
 			NagomiVoiceData.Sheet sheet = null;
@@ -152,13 +149,11 @@ public class NagomiMotion
 				}
 			}
 
-			IEnumerable<NagomiVoiceData.Param> targetSounds = voiceList.Where (p => (p.scene == ((int)_sceneNo) && p.sequence == _sequenceNo && p.binaural == binaural));
-			_sound = targetSounds.ToList ();
+			List<NagomiVoiceData.Param> _sound = voiceList.Where (p => (p.scene == ((int)_sceneNo) && p.sequence == _sequenceNo && p.binaural == binaural)).ToList ();
 			// Falls back to any binaural variant of the scene and sequence; if that is also empty,
 			// Random.Range returns 0 and indexing throws.
 			if (_sound == null || _sound.Count == 0) {
-				targetSounds = voiceList.Where (p => (p.scene == ((int)_sceneNo) && p.sequence == _sequenceNo));
-				_sound = targetSounds.ToList ();
+				_sound = voiceList.Where (p => (p.scene == ((int)_sceneNo) && p.sequence == _sequenceNo)).ToList ();
 			}
 			VoiceDataParam = _sound [UnityEngine.Random.Range (0, _sound.Count)];
 

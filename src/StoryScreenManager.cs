@@ -150,9 +150,7 @@ public class StoryScreenManager : MonoBehaviour , IGUIFadeReciever {
 
 			// Sprite names start at 1, e.g. page 0 loads "jp/story1" or "en/story1".
 			string spriteName = GetSpriteName( PageCount+1 );
-			Sprite nextSprite = (Sprite)Resources.Load(spriteName, typeof(Sprite));
-
-			NextStoryImage.sprite = nextSprite;
+			NextStoryImage.sprite = (Sprite)Resources.Load(spriteName, typeof(Sprite));
 
 			Managers.Fader.CrossFadeReStart( span, gameObject, ScenarioObject, StoryImage, NextStoryImage);
 			
@@ -177,8 +175,7 @@ public class StoryScreenManager : MonoBehaviour , IGUIFadeReciever {
 
 			int voiceNum = SCENARIO[PageCount][VoiceCount];
 
-			AudioClip audio = Managers.DownLoader.GetAudioClip(voiceNum);
-			NarrationVoice.clip = audio;
+			NarrationVoice.clip = Managers.DownLoader.GetAudioClip(voiceNum);
 			// The 0.3 s delay keeps the voice from starting together with the page change.
 			NarrationVoice.PlayDelayed(0.3f);
 		}
@@ -198,8 +195,7 @@ public class StoryScreenManager : MonoBehaviour , IGUIFadeReciever {
 	public void UpdatePage(){
 		// Setting VoiceCount past the page's last voice makes the forced update go to the next
 		// page.
-		int lastVoice = SCENARIO[ PageCount ].Length;
-		VoiceCount = lastVoice;
+		VoiceCount = SCENARIO[ PageCount ].Length;
 		UpdatePageAndVoice(true);
 	}
 
